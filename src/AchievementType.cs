@@ -1,0 +1,5 @@
+public enum AchievementType {
+	SCORE,
+	NEW_NUMBER,
+	REMOVE_ADS
+}

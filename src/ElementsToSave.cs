@@ -1,0 +1,6 @@
+public enum ElementsToSave {
+	OPTIONS,
+	MUTE,
+	LANGUAGE,
+	QUALITY
+}

@@ -1,0 +1,5 @@
+public enum eSoundType {
+	Fx,
+	Ambiant,
+	Both
+}

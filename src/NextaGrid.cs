@@ -291,6 +291,7 @@ public class NextaGrid : MonoBehaviour
 
 	void toEndScreen()
 	{
+		SocialManager.Instance.PushScore(score, maxNumberCreated);
 		SocialManager.Instance.DisplayAds();
 		endGameActivator.activateTrue();
 		inGameActivator.activateFalse();

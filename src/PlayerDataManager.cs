@@ -164,6 +164,7 @@ public class PlayerDataManager : MonoBehaviour
 				if (ach.type == type && value >= ach.value && !AlreadyUnlockedAchievement(ach.id) && SaveTempAchievement(ach.id)){
 					
 					PlayGameServices.unlockAchievement(ach.id,true);
+					ReportAchievementsIntoLocalSave();
 				}
 			}
 		}

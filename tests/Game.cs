@@ -6,7 +6,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the program as Program.Main does, on a fresh data folder, with its output captured.
+/// Starts the program as Program.Main does, on a fresh data folder, with its output captured,
+/// and plays it through the player's commands.
 /// </summary>
 static class Game {
 	public static StringWriter output;
@@ -21,9 +22,28 @@ static class Game {
 		Program.Start();
 	}
 
+	/// <summary>Starts, waits for the main menu, and checks that no script threw.</summary>
+	public static void ToMenu (string dataFolder = null) {
+		Start(dataFolder);
+		Run("wait 4");
+		Assert.Empty(Player.errors);
+	}
+
+	/// <summary>From the main menu to a dealt board, through the tutorial on a first run.</summary>
+	public static NextaGrid ToGame () {
+		bool firstRun = !File.Exists(Path.Combine(data, "FirstPlayDone"));
+		Run("click PlayButton");
+		if (firstRun) {
+			Run("drag 600 640 100 640", "drag 600 640 100 640", "drag 600 640 100 640", "click TutoPlayButton");
+		}
+		Run("wait 1");
+		return Find<NextaGrid>("Grid");
+	}
+
 	public static void Run (params string[] commands) {
-		foreach (string command in commands)
+		foreach (string command in commands) {
 			Player.Command(command);
+		}
 	}
 
 	public static string Show (string under = null) {
@@ -31,6 +51,35 @@ static class Game {
 	}
 
 	public static T Find<T> (string name) where T : Component {
-		return GameObject.Find(name).GetComponent<T>();
+		GameObject go = GameObject.Find(name);
+		return go == null ? null : go.GetComponent<T>();
+	}
+
+	public static bool Active (string name) {
+		return GameObject.Find(name) != null;
+	}
+
+	public static string Saved (string file) {
+		string path = Path.Combine(data, file);
+		return File.Exists(path) ? File.ReadAllText(path) : "";
+	}
+
+	public static Nextagon Tile (int row, int column) {
+		return Find<NextaGrid>("Grid").AllNextagons[row, column];
+	}
+
+	/// <summary>Sets the numbers of the board, one string a row, '-' where no tile is.</summary>
+	public static void Board (params string[] rows) {
+		for (int i = 0; i < rows.Length; i++) {
+			for (int j = 0; j < rows[i].Length; j++) {
+				if (rows[i][j] != '-') {
+					Tile(i, j).Number = rows[i][j] - '0';
+				}
+			}
+		}
+	}
+
+	public static void Tap (int row, int column) {
+		Run("click " + Tile(row, column).name);
 	}
 }

@@ -256,7 +256,15 @@ namespace UnityEngine
 		public static readonly List<string> labels = new List<string>();
 		public static Color color = Color.white;
 
-		public static void Label(Rect position, string text) { labels.Add(text + " " + color); }
+		public static void Label(Rect position, string text) { labels.Add(text + " (" + ColorName(color) + ")"); }
+
+		static string ColorName(Color c)
+		{
+			foreach (KeyValuePair<string, Color> known in new Dictionary<string, Color> { { "red", Color.red }, { "yellow", Color.yellow }, { "green", Color.green }, { "white", Color.white } })
+				if (known.Value.Equals(c))
+					return known.Key;
+			return c.ToString();
+		}
 		public static string TextField(Rect position, string text) { return text; }
 		public static void DragWindow() { }
 	}

@@ -45,9 +45,8 @@ public class StartTests {
 
 	[Fact]
 	public void WithNoLanguageSavedTheSystemLanguageIsUsed () {
-		Player.Reset();
+		Game.Start();
 		Application.systemLanguage = SystemLanguage.French;
-		Program.Start();
 		Game.Run("wait 0.5");
 		Assert.Equal("french", PlayerDataManager.GetInstance().getSavedLanguage());
 

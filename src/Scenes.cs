@@ -96,7 +96,7 @@ public static class Scenes {
 		data.AddComponent<LocalizationManager>();
 
 		foreach (AchievementData achievement in achievements) {
-			PlayGameServices.achievements.Add(new GPGAchievementMetadata { achievementId = achievement.id, name = achievement.type.ToString() });
+			PlayGameServices.achievements.Add(new GPGAchievementMetadata { achievementId = achievement.id });
 		}
 	}
 

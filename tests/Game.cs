@@ -82,4 +82,11 @@ static class Game {
 	public static void Tap (int row, int column) {
 		Run("click " + Tile(row, column).name);
 	}
+
+	/// <summary>Taps the 1, 2 and 3 that the tests' boards place at (3,0), (3,1) and (2,1).</summary>
+	public static void ChainOfThree () {
+		Tap(3, 0);
+		Tap(3, 1);
+		Tap(2, 1);
+	}
 }

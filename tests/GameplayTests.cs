@@ -102,9 +102,7 @@ public class GameplayTests {
 		Assert.Equal(0, grid.ChainSize);
 		Assert.Equal(eNextagonState.available, Game.Tile(3, 0).State);
 
-		Game.Tap(3, 0);
-		Game.Tap(3, 1);
-		Game.Tap(2, 1);
+		Game.ChainOfThree();
 		Assert.Equal(3, grid.ChainSize);
 		Game.Run("click CancelButton", "wait 1.5");
 		Assert.Equal(2, grid.ChainSize);
@@ -124,9 +122,7 @@ public class GameplayTests {
 		NextaGrid grid = Game.ToGame();
 		Board(oneBesideTwo);
 		Game.Run("send Grid clearChain");
-		Game.Tap(3, 0);
-		Game.Tap(3, 1);
-		Game.Tap(2, 1);
+		Game.ChainOfThree();
 		Game.Tap(2, 1);
 		Assert.Equal("18", Game.Find<UILabel>("Score").text);
 		Assert.Equal("1", Game.Find<UILabel>("JumpCount").text);

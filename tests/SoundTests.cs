@@ -41,9 +41,7 @@ public class SoundTests {
 		Game.Board("--3--", "33332", "33333", "12333", "-333-");
 		Game.Run("send Grid clearChain");
 		AudioSource[] channels = FxChannels();
-		Game.Tap(3, 0);
-		Game.Tap(3, 1);
-		Game.Tap(2, 1);
+		Game.ChainOfThree();
 		Assert.Equal(new[] { "HexSelectSound1", "HexSelectSound2", "HexSelectSound3" }, System.Array.ConvertAll(channels, c => c.clip.name));
 		Assert.Equal(0.5f, channels[0].volume);
 

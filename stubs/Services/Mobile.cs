@@ -113,7 +113,7 @@ public class PlayHavenManager : MonoBehaviour
 
 namespace PlayHaven
 {
-	public enum DismissType { Closed, NoContent }
+	public enum DismissType { Closed }
 
 	public class Error
 	{

@@ -25,7 +25,6 @@ public class GPGScore
 public class GPGAchievementMetadata
 {
 	public string achievementId;
-	public string name;
 	public bool unlocked;
 	public override string ToString() { return achievementId + (unlocked ? " (unlocked)" : ""); }
 }

@@ -245,10 +245,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class GUIText : Behaviour
-	{
-		public string text;
-	}
+	public class GUIText : Behaviour { }
 
 	public static class GUI
 	{

@@ -27,19 +27,9 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		public override bool Equals(object o) { return ReferenceEquals(this, o); }
-		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-
 		public static void Destroy(Object o) { Player.DestroyLater(o); }
 
-		public static void DontDestroyOnLoad(Object o)
-		{
-			GameObject go = o as GameObject ?? ((Component)o).gameObject;
-			while (go.transform.parent != null)
-				go = go.transform.parent.gameObject;
-			go.kept = true;
-		}
+		public static void DontDestroyOnLoad(Object o) { ((GameObject)o).kept = true; }
 
 		public static Object FindObjectOfType(Type type) { return Player.FindObjectOfType(type); }
 
@@ -57,8 +47,6 @@ namespace UnityEngine
 		internal bool prefab;
 		readonly Transform ownTransform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -69,7 +57,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return ownTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfValue; } }
 
 		public bool activeInHierarchy
@@ -139,8 +126,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
@@ -213,8 +198,6 @@ namespace UnityEngine
 			get { return parentValue == null ? localPosition : parentValue.position + localPosition; }
 			set { localPosition = parentValue == null ? value : value - parentValue.position; }
 		}
-
-		public int childCount { get { return children.Count; } }
 	}
 
 	public class Collider : Component
@@ -227,7 +210,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; private set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 		internal TextAsset(string text) { this.text = text; }
 	}
 
@@ -239,10 +221,7 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{

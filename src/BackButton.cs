@@ -9,7 +9,7 @@ public class BackButton : MonoBehaviour {
 	
 	public void OnAsk () {
 		// Panels switch only when the popup calls back OnConfirm.
-		m_popup.OnOpen(OnConfirm);
+		m_popup.OnOpen(m_popupText, OnConfirm);
 		Debug.Log("TODO : translation");
 	}
 	

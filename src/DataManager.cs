@@ -94,7 +94,8 @@ public class DataManager : MonoBehaviour {
 		localizationManager=gameObject.GetComponent<LocalizationManager>();
 
 
-        if (FindObjectOfType(typeof(LoadingManager)) == null && splashScreenPrefab != null)
+        loadingScreen = (LoadingManager)FindObjectOfType(typeof(LoadingManager));
+        if (loadingScreen == null && splashScreenPrefab != null)
         {
             GameObject t = (GameObject)Instantiate(splashScreenPrefab, Vector3.zero, Quaternion.identity);
 

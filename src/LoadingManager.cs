@@ -128,13 +128,13 @@ public class LoadingManager : MonoBehaviour {
         nextSceneToLoad = sceneToLoad;
         // The video callback is attached only for video loads and removed otherwise, so a later
         // plain load isn't ended by a video finishing. Removing a handler that was never added
-        // does nothing.
+        // does nothing, and removing it first keeps a single one over several video loads.
         if (videoLoad && videoLoading)
         {
-            
+            video.onFinished -= OnVideoComplete;
             video.onFinished += OnVideoComplete;
         }
-        else {
+        else if (video != null) {
             video.onFinished -= OnVideoComplete;
         }
                     
@@ -163,6 +163,7 @@ public class LoadingManager : MonoBehaviour {
 			return;
 		}
 
+		nextSceneToLoad = sceneName;
 		StartCoroutine("loadNewLevel", videoLoad);
 	}
 	

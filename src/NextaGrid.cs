@@ -233,6 +233,7 @@ public class NextaGrid : MonoBehaviour
 
 		jumpFeedback(false);
 		cancelFeedback(false);
+		jumpCounter = 0;
 		// Deals boards until at least 5 one-to-two links exist, so the game never opens nearly
 		// stuck.
 		do
@@ -262,7 +263,6 @@ public class NextaGrid : MonoBehaviour
 		// the game on a bad board.
 		clearChain();
 
-		jumpCounter = 0;
 		jumpFeedbackTween.collider.enabled = false;
 		jumpLabel.text = jumpCounter.ToString("0");
 		jumpTrigger.GetComponent<ObjectActivation>().activateFalse();
@@ -907,9 +907,9 @@ public class NextaGrid : MonoBehaviour
 				maxIndexedSum += odds[i];
 			}
 
-			// The draw runs from 3 up to, but excluding, the summed weights of numbers 3 to
-			// maxNumberCreated-1. The weight search then maps it to a number.
-			int otherRandomTotal = Random.Range(3, maxIndexedSum);
+			// The draw runs from 1 up to the summed weights of numbers 3 to maxNumberCreated-1.
+			// The weight search then maps it to a number.
+			int otherRandomTotal = Random.Range(1, maxIndexedSum + 1);
 			// find which element is this probability
 			int currentSum = 0;
 			int index = 0;

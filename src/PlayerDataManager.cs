@@ -14,7 +14,7 @@ public class PlayerDataManager : MonoBehaviour
 	
 	void Awake(){
 		
-		if(DataManager.GetInstance() != null){
+		if(instance != null){
 			Destroy(gameObject);
 			return;
 		}
@@ -55,7 +55,7 @@ public class PlayerDataManager : MonoBehaviour
 	[HideInInspector]
 	public static ES2Settings es2Settings;
 	[HideInInspector]
-	public QualityAppSettings qualitySettings;
+	public QualityAppSettings qualitySettings = QualityAppSettings.HIGH;
 	
 	
 	public AchievementData[] androidAchievements;
@@ -349,7 +349,6 @@ public class PlayerDataManager : MonoBehaviour
 	}
 	
 	public void SetQualitySettings(){
-        qualitySettings = QualityAppSettings.HIGH;
         changeQuality(qualitySettings);
 	}
 	

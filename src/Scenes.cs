@@ -235,7 +235,8 @@ public static class Scenes {
 
 		GameObject backButton = Sprite("BackButton", inGamePanel).gameObject;
 		backButton.AddComponent<Collider>();
-		BackButton back = Add<BackButton>(backButton, "m_ingamePanel", inGame, "m_mainMenuPanel", mainMenu, "m_popup", popup);
+		BackButton back = Add<BackButton>(backButton, "m_ingamePanel", inGame, "m_mainMenuPanel", mainMenu, "m_popup", popup,
+			"m_popupText", "Back to the main menu?");
 		backButton.AddComponent<UIEventTrigger>().onPress.Add(Call(back, "OnAsk"));
 		backButton.AddComponent<AndroidButtonReturn>();
 

@@ -15,6 +15,7 @@ public class ScreenShotController : MonoBehaviour {
 	public UITexture														previewPic;
 
 	private bool																takeIt = false;
+	private Texture2D														lastScreenshot;
 
 	// ---------------------------------------------------------------------------
 	// Unity methods
@@ -23,6 +24,11 @@ public class ScreenShotController : MonoBehaviour {
 		// Both save events go to one empty handler.
 		ScreenshotManager.ScreenshotFinishedSaving	+= this.ScreenshotTaken;
 		ScreenshotManager.ImageFinishedSaving				+= this.ScreenshotTaken;
+	}
+
+	private void OnDestroy() {
+		ScreenshotManager.ScreenshotFinishedSaving	-= this.ScreenshotTaken;
+		ScreenshotManager.ImageFinishedSaving				-= this.ScreenshotTaken;
 	}
 
 	/// <summary>
@@ -61,8 +67,11 @@ public class ScreenShotController : MonoBehaviour {
 		byte[] bytes = result.EncodeToPNG();
 		ES2.SaveRaw(bytes, fname);
 
-		// display the temp screenshot in the save pop up
+		// display the temp screenshot in the save pop up, freeing the previous one
+		if (lastScreenshot != null)
+			Destroy(lastScreenshot);
 		previewPic.mainTexture = result;
+		lastScreenshot = result;
 
 		// The same PNG bytes are written to persistent data above and handed to the gallery saver
 		// here.

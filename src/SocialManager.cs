@@ -226,7 +226,7 @@ public class SocialManager : MonoBehaviour {
 		
 		if(PlayGameServices.isSignedIn())
 		{
-			PlayGameServices.loadScoresForLeaderboard(androidLeaderboardId, GPGLeaderboardTimeScope.AllTime, false, false);
+			PlayGameServices.loadScoresForLeaderboard(androidLeaderboardId, GPGLeaderboardTimeScope.AllTime, false, true);
 			playerDataManager.setAchievementMetadataList(PlayGameServices.getAllAchievementMetadata());
 
         } 
@@ -325,7 +325,7 @@ public class SocialManager : MonoBehaviour {
 			PlayGameServices.submitScore(androidLeaderboardId, scoreToPost);
 		}
 		
-		PlayGameServices.loadScoresForLeaderboard(androidLeaderboardId, GPGLeaderboardTimeScope.AllTime, false, false);
+		PlayGameServices.loadScoresForLeaderboard(androidLeaderboardId, GPGLeaderboardTimeScope.AllTime, false, true);
 		playerDataManager.setAchievementMetadataList(PlayGameServices.getAllAchievementMetadata());
 	}
 	
@@ -431,8 +431,8 @@ public class SocialManager : MonoBehaviour {
 		Debug.Log( "loadScoresSucceededEvent" );
 		Utils.logObject( scores );
 		
-		// The first entry is taken as the best score and cast to int. A null or empty list keeps
-		// the stored maximum.
+		// Only the player's own best is asked for, so the first entry is this player's best score,
+		// cast to int. A null or empty list keeps the stored maximum.
 		if(scores != null && scores.Count > 0) {
 			int maxScore = (int)scores[0].value;
 			Debug.Log("MAX VALUE = " + maxScore);

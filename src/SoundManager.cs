@@ -230,13 +230,13 @@ public class SoundManager : MonoBehaviour {
 	
 	private IEnumerator fadeToNextClip(AudioClip _clip) {
 		float duration										= 1;
-		float timeStart										= Time.timeSinceLevelLoad + duration;
+		float timeStart										= Time.time + duration;
 		float timer											= duration;
 		// Stops at 0.1 s left, not 0, so the last step's volume is about a tenth of full.
 		while (timer > 0.1f) {
 			yield return true;
 			
-			timer											= timeStart - Time.timeSinceLevelLoad;
+			timer											= timeStart - Time.time;
 			// At timer 0.5 of duration 1 the volume is half of ambiantVolume.
 			audioAmbiant.volume								= ambiantVolume * timer/duration;
 		}
@@ -244,12 +244,12 @@ public class SoundManager : MonoBehaviour {
 		audioAmbiant.clip									= _clip;
 		audioAmbiant.Play();
 		
-		timeStart											= Time.timeSinceLevelLoad + duration;
+		timeStart											= Time.time + duration;
 		timer												= duration;
 		while (timer > 0.1f) {
 			yield return true;
 			
-			timer											= timeStart - Time.timeSinceLevelLoad;
+			timer											= timeStart - Time.time;
 			audioAmbiant.volume								= ambiantVolume * (1 - timer/duration);
 		}
 		// Sets the exact level, since the loop stops short of full volume.
@@ -262,12 +262,12 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	private IEnumerator fadeToStop() {
 		float duration										= 0.4f;
-		float timeStart										= Time.timeSinceLevelLoad + duration;
+		float timeStart										= Time.time + duration;
 		float timer											= duration;
 		while (timer > 0.1f) {
 			yield return true;
 			
-			timer											= timeStart - Time.timeSinceLevelLoad;
+			timer											= timeStart - Time.time;
 			audioAmbiant.volume								= ambiantVolume * timer/duration;
 		}
 		audioAmbiant.Stop();

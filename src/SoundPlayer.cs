@@ -24,9 +24,7 @@ public class SoundPlayer : MonoBehaviour {
 		if( stopCurrent ) {
 			stopClip();
 		}
-		play( id );
-		// Always returns false, unlike the one-argument overload.
-		return false;
+		return play( id );
 	}
 
 	private IEnumerator playRandomMusic(string id){

@@ -12,7 +12,7 @@ public class SwipeDetection : MonoBehaviour {
 	public SimpleCallback	m_onSwipeUp;
 	public SimpleCallback	m_onSwipeDown;
 	
-	void Enable () {
+	void OnEnable () {
 		m_isPressed = false;
 	}
 	

@@ -89,7 +89,12 @@ public class SoundTests {
 		Assert.Contains("[ERR]can't find clip for id : Nope", Game.output.ToString());
 
 		DataManager.GetInstance().LoadScene("MainMenu");
-		Game.Run("wait 4");
+		Game.Run("wait 1");
+		SoundManager.playAmbiant(new AudioClip("Rain", 60f), true);
+		Game.Run("wait 3");
+		Assert.Contains("Sound: Rain", Game.Show());
+		AudioSource ambient = (AudioSource)typeof(SoundManager).GetField("audioAmbiant", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game.Find<SoundManager>("Sound"));
+		Assert.Equal(1f, ambient.volume);
 		Assert.Same(music, MusicController.GetInstance());
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(Game.Show(), "MusicController: MainMenu"));
 

@@ -22,6 +22,32 @@ public class StartTests {
 		Assert.DoesNotContain("Loading...", screen);
 		Assert.Equal(0.6f, music.volume, 3);
 		Assert.Empty(Player.errors);
+
+		// An empty name loads the default scene, and a manager with no video still loads.
+		GameObject menu = GameObject.Find("MainMenuPanel");
+		LoadingManager.GetInstance().video = null;
+		DataManager.GetInstance().LoadScene("");
+		Game.Run("wait 4");
+		Assert.False(menu);
+		Assert.True(Game.Active("MainMenuPanel"));
+		Assert.Empty(Player.errors);
+	}
+
+	[Fact]
+	public void ALoadingScreenAlreadyInTheSplashSceneIsTheOneThatLoadsScenes () {
+		Game.Start();
+		Player.Register("Splash", () => {
+			Scenes.Splash();
+			Object.Instantiate(GameObject.Find("DataManager").GetComponent<DataManager>().splashScreenPrefab, Vector3.zero, Quaternion.identity);
+		});
+		Player.Reset();
+		Application.LoadLevelAsync("Splash");
+		Game.Run("wait 4");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		DataManager.GetInstance().LoadScene("Credits");
+		Game.Run("wait 2");
+		Assert.Equal("Credits", Application.loadedLevelName);
+		Assert.Empty(Player.errors);
 	}
 
 	[Fact]
@@ -64,6 +90,8 @@ public class StartTests {
 		Game.Run("click QualityButton");
 		Assert.Equal((int)QualityAppSettings.FAST, QualitySettings.GetQualityLevel());
 		Assert.Contains("quality\t0", Game.Saved("conf.txt"));
+		Game.ToMenu(Game.data);
+		Assert.Equal((int)QualityAppSettings.FAST, QualitySettings.GetQualityLevel());
 
 		Game.Run("click QualityButton");
 		Assert.Equal((int)QualityAppSettings.HIGH, QualitySettings.GetQualityLevel());

@@ -125,7 +125,6 @@ public class LoadingManager : MonoBehaviour {
        
         loadingLabel.text = localizationManager.GetText("[LOADING]");
 
-        nextSceneToLoad = sceneToLoad;
         // The video callback is attached only for video loads and removed otherwise, so a later
         // plain load isn't ended by a video finishing. Removing a handler that was never added
         // does nothing, and removing it first keeps a single one over several video loads.

@@ -97,9 +97,9 @@ public class DataManager : MonoBehaviour {
         loadingScreen = (LoadingManager)FindObjectOfType(typeof(LoadingManager));
         if (loadingScreen == null && splashScreenPrefab != null)
         {
-            GameObject t = (GameObject)Instantiate(splashScreenPrefab, Vector3.zero, Quaternion.identity);
+            GameObject splashScreen = (GameObject)Instantiate(splashScreenPrefab, Vector3.zero, Quaternion.identity);
 
-            loadingScreen = t.GetComponent<LoadingManager>();
+            loadingScreen = splashScreen.GetComponent<LoadingManager>();
         }
 
 	}

@@ -718,22 +718,22 @@ public class NextaGrid : MonoBehaviour
 		
 		for(int k = 0; k < nextAvailable.Count; k++)
 		{
-			Nextagon test = nextAvailable[k];
+			Nextagon hex = nextAvailable[k];
 			// JOKER
 			if(_usingJump || nextNumberNeeded == 1)
 			{
 				jumpAvailable = false;
-				test.State = eNextagonState.available;
+				hex.State = eNextagonState.available;
 			}
 			else if(curNeib != null)
 			{
 				for(int i = 0; i < curNeib.Length; i++)
 				{
-					if(curNeib[i] == test)
+					if(curNeib[i] == hex)
 					{
 						cancelAvailable = false;
 						jumpAvailable = false;
-						test.State = eNextagonState.available;
+						hex.State = eNextagonState.available;
 						break;
 					}
 				}

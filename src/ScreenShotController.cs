@@ -42,21 +42,21 @@ public class ScreenShotController : MonoBehaviour {
 
 		// The container's world bounds are projected to screen pixels and used as the crop
 		// rectangle; min gives the lower-left corner in screen space.
-		Vector3 topLeft = camera.WorldToScreenPoint(container.renderer.bounds.min);
-		Vector3 bottomRight = camera.WorldToScreenPoint(container.renderer.bounds.max);
-		Rect rect2 = new Rect(
-				Mathf.Round(topLeft.x),
-				Mathf.Round(topLeft.y),
-				Mathf.Round(bottomRight.x - topLeft.x),
-				Mathf.Round(bottomRight.y - topLeft.y));
+		Vector3 bottomLeft = camera.WorldToScreenPoint(container.renderer.bounds.min);
+		Vector3 topRight = camera.WorldToScreenPoint(container.renderer.bounds.max);
+		Rect rect = new Rect(
+				Mathf.Round(bottomLeft.x),
+				Mathf.Round(bottomLeft.y),
+				Mathf.Round(topRight.x - bottomLeft.x),
+				Mathf.Round(topRight.y - bottomLeft.y));
 
-		int width = (int)rect2.width;
-		int height = (int)rect2.height;
+		int width = (int)rect.width;
+		int height = (int)rect.height;
 
 		// Size is the rounded pixel extent of the bounds, e.g. bounds spanning x 100.4 to 420.6
 		// give a width of 320.
 		Texture2D result = new Texture2D(width, height, TextureFormat.RGB24, false);
-		result.ReadPixels(rect2, 0, 0, false);
+		result.ReadPixels(rect, 0, 0, false);
 		result.Apply();
 
 		// Colons, slashes and spaces in the local date string are replaced so the timestamp can be

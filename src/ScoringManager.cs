@@ -12,9 +12,8 @@ public class ScoringManager : MonoBehaviour {
     void Awake()
     {
         if(m_instance != null){
-            ScoringManager tempInstance = m_instance;
-            tempInstance.enabled = false;
-            Destroy(tempInstance);
+            m_instance.enabled = false;
+            Destroy(m_instance);
         }
         m_instance = this;
     } 
